@@ -9,6 +9,9 @@ public class CoinPurchasesManager : MonoBehaviour {
 	public int socialCoins = 200;
 	public AudioClip purchaseSound;
 	public GameObject GUISceneController;
+	public static string[] itemNames = new string[3] {"com.om.hill.bike.free.stackofcoins",
+										"com.om.hill.bike.free.pileofcoins",
+										"com.om.hill.bike.free.vaultofcoins"};
 
 	// Use this for initialization
 	void Awake () {
@@ -27,9 +30,6 @@ public class CoinPurchasesManager : MonoBehaviour {
 		if(AppEventHandler.isiOSorAndroid){
 			
 			if(LabCave.Bridge.IsStoreLoaded && LabCave.Bridge.IsConnected){
-				string[] itemNames = new string[3] {"com.om.hill.bike.free.stackofcoins",
-													"com.om.hill.bike.free.pileofcoins",
-													"com.om.hill.bike.free.vaultofcoins"};
 				for(int i=0; i<coins.Length; i++){
 					coins[i].priceLabel.text = LabCave.Bridge.getProductLocalizedPrice(itemNames[i]);
 					coins[i].numItemsLabel.text = coins[i].numItems.ToString();

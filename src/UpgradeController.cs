@@ -126,6 +126,7 @@ public class UpgradeController : MonoBehaviour {
 			// The message is shown at most once, and only when some package would cover the price.
 			// If none is large enough, nothing is shown.
 			if(SingletonManager.Instance.CoinsEarned+SingletonManager.Instance.coinsPurchasesManager.coins[i].numItems>=price){
+				SingletonManager.Instance.PackageToBuy = CoinPurchasesManager.itemNames[i];
 				if(LabCave.Bridge.IsStoreLoaded){
 					LabCave.Bridge.showMessage("Not enough coins!","You need "+coinsShort+" more coins.");
 					break;
