@@ -203,8 +203,6 @@ namespace UnityEngine
 		public Transform transform { get { return gameObject.transform; } }
 
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-
-		public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
@@ -228,11 +226,7 @@ namespace UnityEngine
 		public Vector3 position;
 		public Quaternion rotation;
 
-		public Quaternion localRotation
-		{
-			get { return rotation; }
-			set { rotation = value; }
-		}
+		public Quaternion localRotation { get { return rotation; } }
 
 		public void Rotate(Vector3 eulers)
 		{
