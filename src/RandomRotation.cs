@@ -34,10 +34,10 @@ public class RandomRotation : MonoBehaviour {
 	
 	void RotateFrontWheels(){
 		foreach(Transform obj in frontWheels){
-			if(rotation != 0 && (obj.localRotation.eulerAngles.y < 30)){
+			if(rotation != 0 && (Mathf.DeltaAngle(0, obj.localRotation.eulerAngles.y) < 30)){
 				obj.Rotate(new Vector3(0, 30*Time.deltaTime, 0));
 			}
-			if(rotation == 0 && (obj.localRotation.eulerAngles.y > 0)){
+			if(rotation == 0 && (Mathf.DeltaAngle(0, obj.localRotation.eulerAngles.y) > 0)){
 				obj.Rotate(new Vector3(0, -30*Time.deltaTime, 0));
 			}
 		}

@@ -73,6 +73,13 @@ namespace UnityEngine
 	{
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static int Abs(int value) { return Math.Abs(value); }
+
+		// The shortest turn from current to target, from -180 to 180 degrees.
+		public static float DeltaAngle(float current, float target)
+		{
+			float delta = ((target - current) % 360 + 360) % 360;
+			return delta > 180 ? delta - 360 : delta;
+		}
 	}
 
 	public static class Time

@@ -74,6 +74,16 @@ public class GameTests
 		}
 		Assert.True(changed);
 		Assert.Equal(0, (Time.time - started) % (360 / 90));
+
+		// A front wheel left steered comes back to straight once the car stands, and stays there.
+		for (int frame = 0; frame < 800 && showroom.wheelSmokeLeft.enableEmission; frame++)
+		{
+			EngineHost.Frame(Step);
+		}
+		showroom.frontWheels[0].rotation = Quaternion.Euler(0, 10, 0);
+		EngineHost.Frame(0.4f);
+		EngineHost.Frame(0.4f);
+		Assert.Equal(358, showroom.frontWheels[0].localRotation.eulerAngles.y, 3);
 	}
 
 	[Fact]
