@@ -22,7 +22,7 @@ public class RandomRotation : MonoBehaviour {
 	}
 	
 	void ChangeRotation(){
-		rotation = Random.Range(-1,1)*rotationDegreesPerSecond;
+		rotation = Random.Range(-1,2)*rotationDegreesPerSecond;
 		ActivateSmokeEmissionIfNeeded();
 		Invoke("ChangeRotation", 360/Mathf.Abs(rotationDegreesPerSecond));
 	}
