@@ -45,7 +45,7 @@ namespace UnityEngine
 
 		public Vector3 eulerAngles { get { return new Vector3(Wrap(angles.x), Wrap(angles.y), Wrap(angles.z)); } }
 
-		private static float Wrap(float angle)
+		internal static float Wrap(float angle)
 		{
 			angle %= 360;
 			return angle < 0 ? angle + 360 : angle;
@@ -77,7 +77,7 @@ namespace UnityEngine
 		// The shortest turn from current to target, from -180 to 180 degrees.
 		public static float DeltaAngle(float current, float target)
 		{
-			float delta = ((target - current) % 360 + 360) % 360;
+			float delta = Quaternion.Wrap(target - current);
 			return delta > 180 ? delta - 360 : delta;
 		}
 	}
